@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class ScriptParticleSystem : MonoBehaviour
+{
+  
+    // Use this for initialization
+    void Awake()
+    {
+    }
+    
+	// Use this for initialization
+    void Start()
+    {
+    
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    
+    }
+}
