@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+// the scripts keep their state in static fields
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// starts the game as the example does: fresh script statics, empty prefs, the scene loaded and one frame run
+static class Game
+{
+	public static readonly string resources = findResources();
+	public static readonly string prefs = Path.Combine(Path.GetTempPath(), "hisyo-tests-prefs.txt");
+
+	// every static field of the scripts as it stood before the first start
+	static readonly Dictionary<FieldInfo, object> first = new Dictionary<FieldInfo, object>();
+
+	public static void start(string scenario = null)
+	{
+		foreach (Type t in typeof(ScriptHisyo).Assembly.GetTypes()) {
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+				if (f.IsLiteral || f.IsInitOnly) { continue; }
+				if (!first.ContainsKey(f)) { first[f] = f.GetValue(null); }
+				f.SetValue(null, first[f] is ICloneable ? ((ICloneable)first[f]).Clone() : first[f]);
+			}
+		}
+		PlayerPrefs.file = prefs;
+		File.Delete(prefs);
+		Program.loadScene(scenario == null ? resources : withScenario(scenario));
+		Program.run(Program.FRAME);
+	}
+
+	// a copy of the default resources with a scenario from tests/data
+	static string withScenario(string name)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "hisyo-tests-resources");
+		foreach (string f in Directory.GetFiles(resources, "*", SearchOption.AllDirectories)) {
+			string to = Path.Combine(dir, Path.GetRelativePath(resources, f));
+			Directory.CreateDirectory(Path.GetDirectoryName(to));
+			File.Copy(f, to, true);
+		}
+		File.Copy(Path.Combine(resources, "../../../tests/data", name + ".txt"), Path.Combine(dir, "scenario/scenario.txt"), true);
+		return dir;
+	}
+
+	static string findResources()
+	{
+		string dir = AppContext.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(dir, "src/Assets/Resources"))) { dir = Path.GetDirectoryName(dir); }
+		return Path.GetFullPath(Path.Combine(dir, "src/Assets/Resources"));
+	}
+
+	// message window 1's text, line by line
+	public static string message()
+	{
+		string s = "";
+		for (int i = 0; i < 20; i++) { s += ScriptText.getStr(60 + i * 3); }
+		return s;
+	}
+}
