@@ -51,6 +51,16 @@ static class Game
 		return Path.GetFullPath(Path.Combine(dir, "src/Assets/Resources"));
 	}
 
+	// typed commands, as in the example
+	public static string play(params string[] commands)
+	{
+		foreach (string c in commands) { Program.command(c); }
+		return Program.screen();
+	}
+
+	// from the start to the choice of the default scenario
+	public static readonly string[] toChoice = { "click", "click", "click", "click", "click", "click", "click", "click", "click" };
+
 	// message window 1's text, line by line
 	public static string message()
 	{

@@ -205,6 +205,7 @@ public class ScriptSaveData : MonoBehaviour {
 
     public static void deleteAll() {
         PlayerPrefs.DeleteAll();
+        loadAll();
     }
    
 }

@@ -167,7 +167,7 @@ public class ScriptLevel1 : MonoBehaviour
 			}else if(transMode[i] == (int)TRANSMODE.SOUND_FADE_OUT){
 				if(0f < gTransTimer[i]){
 					//transCGLayerはsoundlayerも含まれています
-					ScriptAudioSource.setVolume(transCGLayer[i], 1f - gTransTimer[i] / transTime[i]);
+					ScriptAudioSource.setVolume(transCGLayer[i], gTransTimer[i] / transTime[i]);
 				}else{
 					transMode[i] = (int)TRANSMODE.NONE;
 					ScriptAudioSource.stopSound(transCGLayer[i]);
@@ -718,6 +718,11 @@ public class ScriptLevel1 : MonoBehaviour
 		string[] txtcolumn;
 		
 		int maxloop = txtdata.Length - 1;
+		if((string)tmp_savedata["anchor"] == string.Empty){
+			//アンカー前はシナリオ開始行から数える
+			scenacnt = scenacnt + int.Parse((string)tmp_savedata["sinaline"]);
+			maxloop = 0;
+		}
 		while (scenacnt < maxloop) {
 			txtline = txtdata[scenacnt++];
 			//行を1行読み込み
@@ -1065,6 +1070,8 @@ public class ScriptLevel1 : MonoBehaviour
 				grunScenario = false;
 				return;
 			}
+			savedata["anchor"] = anchorstr;
+			savedata["sinaline"] = "0";
 		}
 			
 		string txtline;
@@ -1216,7 +1223,6 @@ public class ScriptLevel1 : MonoBehaviour
 		}else if(scename == "cgchara"){
 			//キャラレイヤー
 			const int LAYERCHARASTR = 6;
-			savedata["layer" + tmp_sinalayer_int] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
 			if(scenarioandst[3] == string.Empty){
 				filename = "";
 			}else{
@@ -1225,6 +1231,7 @@ public class ScriptLevel1 : MonoBehaviour
 			}
 			dirName = (string)sinalayer[txtcolumn[1]];
 			tmp_sinalayer_int = int.Parse(dirName);
+			savedata["layer" + tmp_sinalayer_int] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
 			//共通
 			string tmp_str = scenarioandst[13];
 			float tmp_kao_hiritu = float.Parse(tmp_str);
