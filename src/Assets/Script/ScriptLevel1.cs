@@ -163,6 +163,7 @@ public class ScriptLevel1 : MonoBehaviour
 					ScriptAudioSource.setVolume(transCGLayer[i], 1f - gTransTimer[i] / transTime[i]);
 				}else{
 					transMode[i] = (int)TRANSMODE.NONE;
+					ScriptAudioSource.setVolume(transCGLayer[i], 1f);
 				}
 			}else if(transMode[i] == (int)TRANSMODE.SOUND_FADE_OUT){
 				if(0f < gTransTimer[i]){
