@@ -52,7 +52,7 @@ public static class Program
 		return true;
 	}
 
-	static void hold(string button, string axis, float value)
+	public static void hold(string button, string axis, float value)
 	{
 		if (button != null) { Input.held.Add(button); } else { Input.axes[axis] = value; }
 		Engine.step(FRAME);

@@ -7,7 +7,7 @@ using UnityEngine;
 // the scripts keep their state in static fields
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-// starts the game as the example does: fresh script statics, empty prefs, the scene loaded and one frame run
+// starts the game as the example does: fresh script statics, empty prefs, the scene loaded and 0.5 s run
 static class Game
 {
 	public static readonly string resources = findResources();
@@ -16,7 +16,7 @@ static class Game
 	// every static field of the scripts as it stood before the first start
 	static readonly Dictionary<FieldInfo, object> first = new Dictionary<FieldInfo, object>();
 
-	public static void start(string scenario = null)
+	public static void start(string scenario = null, bool keepSaves = false)
 	{
 		foreach (Type t in typeof(ScriptHisyo).Assembly.GetTypes()) {
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
@@ -26,9 +26,9 @@ static class Game
 			}
 		}
 		PlayerPrefs.file = prefs;
-		File.Delete(prefs);
+		if (!keepSaves) { File.Delete(prefs); }
 		Program.loadScene(scenario == null ? resources : withScenario(scenario));
-		Program.run(Program.FRAME);
+		Program.run(0.5f);
 	}
 
 	// a copy of the default resources with a scenario from tests/data
@@ -60,6 +60,29 @@ static class Game
 
 	// from the start to the choice of the default scenario
 	public static readonly string[] toChoice = { "click", "click", "click", "click", "click", "click", "click", "click", "click" };
+
+	// a button held for one frame, then one frame more
+	public static void press(string button)
+	{
+		Program.hold(button, null, 0f);
+		Engine.step(Program.FRAME);
+	}
+
+	// what the scripts log while it runs
+	public static string log(Action run)
+	{
+		TextWriter before = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		try { run(); } finally { Console.SetError(before); }
+		return log.ToString();
+	}
+
+	// the BGM's sound channel: the bgm directory's row
+	public static AudioSource bgm()
+	{
+		return (AudioSource)ScriptObject.allobj[ScriptAudioSource.getObjIdx(5)].GetComponent(typeof(AudioSource));
+	}
 
 	// message window 1's text, line by line
 	public static string message()
