@@ -84,6 +84,12 @@ static class Game
 		return (AudioSource)ScriptObject.allobj[ScriptAudioSource.getObjIdx(5)].GetComponent(typeof(AudioSource));
 	}
 
+	// where the choices' ♥ stands on a choice (セレクト layer 40: the cursor is on 48)
+	public static float choiceCursorY(int choice)
+	{
+		return ScriptCGLayer.getCamLayerY(48, 720 - 70 * choice);
+	}
+
 	// message window 1's text, line by line
 	public static string message()
 	{

@@ -128,11 +128,6 @@ public class JobTests
 		Assert.Equal("one", Game.message());
 	}
 
-	static float choiceY(int i)
-	{
-		return ScriptCGLayer.getCamLayerY(48, 720 - 70 * i);
-	}
-
 	[Fact]
 	public void choices_show_a_cursor_moved_by_keys_and_mouse_and_run_on_from_the_chosen_anchor()
 	{
@@ -142,9 +137,9 @@ public class JobTests
 		Assert.Contains("\"仕事を続ける\"", screen);
 		Game.play("down");
 		Assert.Equal("♥", ScriptText.getStr(2880));
-		Assert.Equal(choiceY(0), ScriptText.getY(2880), 2);
+		Assert.Equal(Game.choiceCursorY(0), ScriptText.getY(2880), 2);
 		Game.play("mouse 600 620");
-		Assert.Equal(choiceY(1), ScriptText.getY(2880), 2);
+		Assert.Equal(Game.choiceCursorY(1), ScriptText.getY(2880), 2);
 		Game.play("click");
 		Assert.Equal("では、もう少し頑張りましょう。", Game.message());
 	}

@@ -46,21 +46,16 @@ public class ScenarioTests
 		Assert.Equal(-(19f / 360f) * 520 + 19f, ScriptText.getY(60), 3);
 	}
 
-	static float cursorAt(int choice)
-	{
-		return ScriptCGLayer.getCamLayerY(48, 720 - 70 * choice);
-	}
-
 	[Fact]
 	public void the_choice_cursor_wraps_round_both_ways()
 	{
 		Game.start("rules");
 		Game.play("click");
 		Game.play("up");
-		Assert.Equal(cursorAt(2), ScriptText.getY(2880), 2);
+		Assert.Equal(Game.choiceCursorY(2), ScriptText.getY(2880), 2);
 		Game.play("down");
-		Assert.Equal(cursorAt(0), ScriptText.getY(2880), 2);
+		Assert.Equal(Game.choiceCursorY(0), ScriptText.getY(2880), 2);
 		Game.play("up");
-		Assert.Equal(cursorAt(2), ScriptText.getY(2880), 2);
+		Assert.Equal(Game.choiceCursorY(2), ScriptText.getY(2880), 2);
 	}
 }
