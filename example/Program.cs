@@ -82,7 +82,8 @@ public static class Program
 				Material m = quad.material;
 				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "cg {0} at ({1:0}, {2:0}, {3:0}) scale ({4:0}, {5:0}) alpha {6:0.00}",
 					m.mainTexture != null ? m.mainTexture.name : "fill " + go.name, t.localPosition.x, t.localPosition.y, t.localPosition.z, t.localScale.x, t.localScale.y, m.color.a));
-			} else if (t.parent != null && go.light == null) {
+			} else if (t.parent != null && go.light == null && go.name != "New Game Object") {
+				// a model; the empty objects ScriptModelData keeps for its models are left unnamed
 				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "model {0} at ({1:0.#}, {2:0.#}, {3:0.#})", go.name, t.localPosition.x, t.localPosition.y, t.localPosition.z));
 			}
 		}

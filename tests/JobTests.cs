@@ -96,6 +96,12 @@ public class JobTests
 		Assert.Contains("model models/globe at (0, -10, 40)", screen);
 		GameObject model = Engine.scene.Find(go => go.name == "models/globe");
 		Assert.Same(GameObject.Find("Main Camera").transform, model.transform.parent);
+		// the model has an object of its own: the camera keeps its slot, and the model turns in degrees
+		Assert.Same(GameObject.Find("Main Camera"), ScriptObject.allobj[0]);
+		ScriptModelData.setRot(0, 10f, 20f, 30f);
+		Assert.Equal(10f, ScriptModelData.getRotX(0), 2);
+		Assert.Equal(20f, ScriptModelData.getRotY(0), 2);
+		Assert.Equal(30f, ScriptModelData.getRotZ(0), 2);
 	}
 
 	[Fact]

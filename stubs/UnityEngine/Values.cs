@@ -29,6 +29,23 @@ namespace UnityEngine
 			return qy * qx * qz;
 		}
 
+		// degrees (0-360) about x, y and z, the reverse of Euler, as in Unity
+		public Vector3 eulerAngles
+		{
+			get {
+				double ax = Math.Asin(Math.Max(-1.0, Math.Min(1.0, 2.0 * (w * x - y * z))));
+				double ay = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
+				double az = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
+				return new Vector3(degrees(ax), degrees(ay), degrees(az));
+			}
+		}
+
+		static float degrees(double rad)
+		{
+			double deg = rad * 180.0 / Math.PI;
+			return (float)(deg < 0.0 ? deg + 360.0 : deg);
+		}
+
 		static Quaternion axis(float deg, float ax, float ay, float az)
 		{
 			double half = deg * Math.PI / 360.0;

@@ -85,9 +85,11 @@ public class ScriptCGLayer : MonoBehaviour
 		// そのレイヤに新規オブジェクト割り当て
 		if ( idx < 0 ) {
 			idx = setCG( filename ,true );
+			if ( idx < 0 ) { return; }
 			gLayer[layer] = idx;
 			showCG( idx ); 
 		} else {
+			gLayer[layer] = idx;
 			showCG( idx ); 
 		}
 
@@ -129,6 +131,7 @@ public class ScriptCGLayer : MonoBehaviour
 		int idx = dep_getIdx();
 		if ( idx < 0 ) { 
 			Debug.Log( "CGレイヤー不足です" ); 
+			return;
 		}
 		gLayer[ layer ] = idx;
 
@@ -195,6 +198,7 @@ public class ScriptCGLayer : MonoBehaviour
 	public static void setCGLayerCol( int layer , float r , float g , float b , float a )
 	{
 		int idx = gLayer[ layer ];
+		if ( idx < 0 ) { return; }
 		dep_setColor( idx , r , g , b , a );
 	}
 	/** CGLayerを縦サイズ or 横サイズ指定 */
@@ -224,6 +228,7 @@ public class ScriptCGLayer : MonoBehaviour
 	public static void resizeCGLayer( int layer , float width , float height )
 	{
 		int idx = gLayer[ layer ];
+		if ( idx < 0 ) { return; }
 		// もとあった大きさ
 		float old_w = getTexWidth( idx );
 		float old_h = getTexHeight( idx );

@@ -133,12 +133,12 @@ public class ScriptLevel1 : MonoBehaviour
 				//瞬き中でなければ対象キャラを検索
 				//最大数回ループしてgBlinkIntervalを減らすが
 				//最大数は描画中のキャラ数
-				int gBlinkIntervalput = 0;
+				float gBlinkIntervalput = 0;
 				int gBlinkIntervalputchar = 0;
 				for(int i = 0; i < LAYERCHARAMAX; i++){
 					gBlinkInterval[i] -= Time.deltaTime;
 					if(gBlinkInterval[i] < gBlinkIntervalput){
-						gBlinkIntervalput = (int)gBlinkInterval[i];
+						gBlinkIntervalput = gBlinkInterval[i];
 						gBlinkIntervalputchar = i;
 					}
 				}
@@ -516,6 +516,9 @@ public class ScriptLevel1 : MonoBehaviour
 				//表示させる為にいったん表示する
 				ScriptHisyo.showCGLayer(indicatorfile, id , x, 720 - y);
 			}
+			if(ScriptCGLayer.getCGLayerIdx (id) < 0){
+				return;
+			}
 			float a = ScriptCGLayer.getA(ScriptCGLayer.getCGLayerIdx (id));
 			//色
 			if(a <= 0.5f || 1.0f <= a){
@@ -809,14 +812,16 @@ public class ScriptLevel1 : MonoBehaviour
 	public static void readScenario(string file)
 	{
 		TextAsset txtAsset= null;
+		string txtall = string.Empty;
 		try {
 				txtAsset = Resources.Load (file, typeof(TextAsset)) as TextAsset;
+				txtall = txtAsset.text;
 		} catch {
 			Debug.Log ("シナリオファイルが読み込めませんでした。DEFAULT_SCENARIOを見直して下さい。");
 		}
 
 		sinafile = file;
-		txtdata = txtAsset.text.Split ("\n" [0]);
+		txtdata = txtall.Split ("\n" [0]);
 		sinalayer = new Hashtable ();
 		sinadir = new Hashtable ();
 		sinadef = new Hashtable ();
@@ -951,7 +956,7 @@ public class ScriptLevel1 : MonoBehaviour
 					if (dirName == null) {
 						Debug.Log (txtcolumn [1] + "のフォルダー設定が行われていません");
 						//行の保存はしない
-						return;
+						continue;
 					}
 					//ウィンドウ
 					if(float.TryParse(txtcolumn[4], out floatval) == false){
@@ -1201,6 +1206,10 @@ public class ScriptLevel1 : MonoBehaviour
 			if(txtcolumn[2] != string.Empty){
 				//空白で無い時はデフォ設定で動作
 				filename = (string)sinadef[txtcolumn[1] + "\t" + txtcolumn[2]];
+				if (filename == null) {
+					Debug.Log (txtcolumn [1] + " " + txtcolumn [2] + "の設定が行われていません");
+					return false;
+				}
 				scenarioandst = filename.Split("\t"[0]);
 				scename = scenarioandst[0];
 			}
@@ -1244,9 +1253,9 @@ public class ScriptLevel1 : MonoBehaviour
 			animelayer[LAYERCHARASTR * 0] = tmp_sinalayer_int  * LAYERHOSEI;
 			
 			tmp_str = scenarioandst[7];
-			int tmp_wx = int.Parse(tmp_str);
+			int tmp_wx = (int)float.Parse(tmp_str);
 			tmp_str = scenarioandst[8];
-			int tmp_wy = int.Parse(tmp_str);
+			int tmp_wy = (int)float.Parse(tmp_str);
 			//+3 目を開けている用のレイヤー
 			//x座標,y座標,拡大縮小率
 	if(scenarioandst[4] == string.Empty){
@@ -1285,9 +1294,9 @@ public class ScriptLevel1 : MonoBehaviour
 			
 			//口（瞬き連動無し）
 			tmp_str = scenarioandst[11];
-			tmp_wx = int.Parse(tmp_str);
+			tmp_wx = (int)float.Parse(tmp_str);
 			tmp_str = scenarioandst[12];
-			tmp_wy = int.Parse(tmp_str);
+			tmp_wy = (int)float.Parse(tmp_str);
 			//+4
 	if(scenarioandst[9] == string.Empty){
 		filename = "";

@@ -14,7 +14,7 @@ public class ScriptModelData : MonoBehaviour
 	//
 	// 静的変数
 	//
-	private bool FLAGINIT;
+	private bool FLAGINIT = true;
 	static private int[] gobj;
 
 	/** 最大オブジェクト数 */
@@ -229,6 +229,7 @@ public class ScriptModelData : MonoBehaviour
 	static public int dep_setModelData( int idx , string filename , float pos_x , float pos_y , float pos_z , float rot_x
 	, float rot_y , float rot_z )
 	{
+		Destroy( ScriptObject.allobj[ gobj[ idx ] ] );
 		ScriptObject.allobj[ gobj[ idx ] ] = (GameObject) Object.Instantiate( Resources.Load( filename ) , new Vector3( pos_x , pos_y , pos_z ) , Quaternion.Euler( rot_x , rot_y , rot_z ) );
 
 		ScriptObject.dep_setName( gobj[ idx ] , filename );
@@ -239,6 +240,7 @@ public class ScriptModelData : MonoBehaviour
 	static public int dep_setModelData( int idx , string filename , float pos_x , float pos_y , float pos_z )
 	{
 		
+		Destroy( ScriptObject.allobj[ gobj[ idx ] ] );
 		ScriptObject.allobj[ gobj[ idx ] ] = (GameObject) Object.Instantiate( Resources.Load( filename ) );
 
 		ScriptObject.dep_setName( gobj[ idx ] , filename );
@@ -250,6 +252,7 @@ public class ScriptModelData : MonoBehaviour
 	static public int dep_setModelData( int idx , string filename )
 	{
 		
+		Destroy( ScriptObject.allobj[ gobj[ idx ] ] );
 		ScriptObject.allobj[ gobj[ idx ] ] = (GameObject) Object.Instantiate( Resources.Load( filename ) );
 		
 		ScriptObject.dep_setName( gobj[ idx ] , filename );

@@ -86,6 +86,7 @@ public class ScriptMsgWindow : MonoBehaviour
             }
         }
         gaddTextid[msgwid] = -1;
+        gaddText[msgwid] = string.Empty;
     }
 
     //MesWの文字パレットに色を設定
@@ -114,6 +115,7 @@ public class ScriptMsgWindow : MonoBehaviour
         if (palid < 0 || ScriptText.getMaxFont() <= palid)
         {
             Debug.Log("palid error:" + palid);
+            return;
         }
 
         decoPal[decoid] = palid;
@@ -160,6 +162,7 @@ public class ScriptMsgWindow : MonoBehaviour
         if (n == -1)
         {
             Debug.Log("MAXTEXTID are insufficient.");
+            return;
         }
 
         int pal = decoPal[decoid];
@@ -262,6 +265,8 @@ public class ScriptMsgWindow : MonoBehaviour
             if(n == -1)
             {
                 Debug.Log("閉じタグがありません");
+                gaddText[msgwid] = gaddText[msgwid].Substring(1);
+                return;
             }
 
 			//tagを取得
@@ -338,6 +343,11 @@ public class ScriptMsgWindow : MonoBehaviour
 			//--ウィンドウの横幅を計算	
             msgX = ScriptCGLayer.getCamLayerX(layer, gmsgwX[msgwid]);//DKWINDOW計算
             msgW = ScriptCGLayer.getCamLayerW(layer, gmsgwW[msgwid] );//DKWINDOW計算
+            if (layer <= 0) //レイヤーなしは画面座標
+            {
+                msgX = ScriptUtility.getPixToVecX((int)gmsgwX[msgwid]);
+                msgW = ScriptUtility.getPixToVecX((int)(gmsgwX[msgwid] + gmsgwW[msgwid])) - msgX;
+            }
 			
 			//--追い込んだ文字の長さを計算
             nextMesW = mesX - msgX + mesW; //メッセージの長さ=表示文字Ｘ座標ー先頭文字Ｘ座標＋１文字
@@ -366,7 +376,7 @@ public class ScriptMsgWindow : MonoBehaviour
         int reserveShakehi = reserveMsgid + 1;
 
         //重複チェック
-        if (gmsgwTextId[reserveMsgid] != -1)
+        if (MAXTEXTID * (msgwid + 1) <= reserveMsgid || gmsgwTextId[reserveMsgid] != -1)
         {
             Debug.Log("next_textid error");
             return;
@@ -402,6 +412,10 @@ public class ScriptMsgWindow : MonoBehaviour
         int l_msgLayer = gmsgwLayer[msgwid];
 
         mesX = ScriptCGLayer.getCamLayerX(l_msgLayer, gmsgwX[msgwid]);
+        if (l_msgLayer <= 0)
+        {
+            mesX = ScriptUtility.getPixToVecX((int)gmsgwX[msgwid]);
+        }
         mesW = ScriptText.getH(msgid) * 1.5f;
         msgX = ScriptText.getY(msgid);
         msgW = msgX - mesW;     //改行するのでhを引く
@@ -448,7 +462,7 @@ public class ScriptMsgWindow : MonoBehaviour
     //初期化処理
     void Start()
     {
-		if(NEEDOBJ < ScriptText.getMaxObj())
+		if(ScriptText.getMaxObj() < NEEDOBJ)
 		{
 			Debug.Log("ScriptText.MAXOBJ are insufficient.");
 		}
@@ -484,6 +498,7 @@ public class ScriptMsgWindow : MonoBehaviour
         for (int i = 0; i < MAXMSGWINDOW; i++)
         {
             gaddText[i] = string.Empty;
+            gaddTextid[i] = -1;
             gmsgwLayer[i] = -1;
         }
     }

@@ -275,19 +275,19 @@ public class ScriptObject : MonoBehaviour
     //指定番号オブジェクトの回転座標Xを取得
     public static float dep_getRotX(int idx)
     {
-        return allobj[idx].transform.localRotation.x;
+        return allobj[idx].transform.localRotation.eulerAngles.x;
     }
 
     //指定番号オブジェクトの回転座標Yを取得
     public static float dep_getRotY(int idx)
     {
-        return allobj[idx].transform.localRotation.y;
+        return allobj[idx].transform.localRotation.eulerAngles.y;
     }
 
     //指定番号オブジェクトの回転座標Zを取得
     public static float dep_getRotZ(int idx)
     {
-        return allobj[idx].transform.localRotation.z;
+        return allobj[idx].transform.localRotation.eulerAngles.z;
     }
 
     //サイズ変更(id,xmul,ymul[1なら等倍])
@@ -340,7 +340,7 @@ public class ScriptObject : MonoBehaviour
 
         for (int i = 0; i < MAXOBJECT; i++)
         {
-            if (w_go == allobj[i])
+            if (w_go != null && w_go == allobj[i])
             {
                 w_idx = i;
                 break;

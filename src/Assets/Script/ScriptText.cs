@@ -230,12 +230,12 @@ public class ScriptText : MonoBehaviour
 	
     public static float getScaleX(int idx)
     {
-        return ScriptObject.getScaleX(gobj[idx]);
+        return ScriptObject.getScaleX(gobj[idx]) * 2 * 2;
     }
 
     public static float getScaleY(int idx)
     {
-        return ScriptObject.getScaleY(gobj[idx]);
+        return ScriptObject.getScaleY(gobj[idx]) * 2 * 2;
     }
 	
     //オブジェクト反映
