@@ -93,5 +93,10 @@ public class PartsTests
 		Assert.Equal(ScriptText.getY(840), ScriptText.getY(1080));
 		Game.play("down");
 		Assert.Equal(ScriptText.getY(600), ScriptText.getY(1080));
+		// a menu whose first slot is empty: up from its first button wraps to its last
+		Game.play("menu");
+		ScriptSystemMenu.readScenario("../../../tests/data/menu");
+		Game.play("menu", "up");
+		Assert.Equal(ScriptText.getY(720), ScriptText.getY(1080));
 	}
 }

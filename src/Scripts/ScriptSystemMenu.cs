@@ -87,6 +87,9 @@ public class ScriptSystemMenu : MonoBehaviour
                     }
                     while (!btnOn[btncur - (int)MENU.BOTTOM1]) {
                         btncur--;
+                        if (btncur < (int)MENU.BOTTOM1) {
+                            btncur = (int)MENU.BOTTOM8;
+                        }
                     }
                     showCur(btncur);
                     gTimer = 0.2f;
