@@ -273,7 +273,8 @@ public class JobTests
 		Input.held.Add("[8]");
 		Input.mousePosition = new Vector3(-5f, 200f, 0f);
 		Engine.step(Program.FRAME);
-		Assert.False(ScriptController.menu_up);
+		Assert.Equal(100, ScriptHisyo.getCursor(9));
+		Assert.True(ScriptController.menu_up);
 	}
 
 	[Fact]

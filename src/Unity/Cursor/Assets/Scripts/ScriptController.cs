@@ -27,12 +27,15 @@ public class ScriptController : MonoBehaviour {
 			cursor_y = (int)(Input.GetTouch(0).position.y);
 		}else{
 			Vector3 pixcel = Input.mousePosition;
+			int old_x = cursor_x;
+			int old_y = cursor_y;
 			cursor_x = (int)(pixcel.x);
 			cursor_y = (int)(Input.mousePosition.y);
 			
 			//ｉＰｈｏｎｅで把握しているカーソル位置がウィンドウ内に収まらない場合がある
 			if(cursor_x<0 || Screen.width<cursor_x || cursor_y<0 || Screen.height<cursor_y){
-				return;
+				cursor_x = old_x;
+				cursor_y = old_y;
 			}
 		}
 		
@@ -44,9 +47,11 @@ public class ScriptController : MonoBehaviour {
 		if(axisV > 0 || Input.GetKey("[8]")){
 			//上への指定
 			menu_up = true;
+			menu_down = false;
 		}else if(axisV < 0 || Input.GetKey("[2]")){
 			//下への指定
 			menu_down = true;
+			menu_up = false;
 		}else{
 			menu_up = false;
 			menu_down = false;
@@ -55,9 +60,11 @@ public class ScriptController : MonoBehaviour {
 		if(axisH < 0 || Input.GetKey("[4]")){
 			//左への指定
 			menu_left = true;
+			menu_right = false;
 		}else if(axisH > 0 || Input.GetKey("[6]")){
 			//右への指定
 			menu_right = true;
+			menu_left = false;
 		}else{
 			menu_left = false;
 			menu_right = false;

@@ -51,9 +51,9 @@ public class ScriptLocalize : MonoBehaviour {
 				Debug.Log("ローカライズ用ファイルが読み込めませんでした。LOCALIZE_FILEを見直して下さい。");
 			}
 			
-			string[] lines = gRawData.text.Split("\n"[0]);
+			string[] lines = gRawData.text.Replace("\r", "").Split("\n"[0]);
 			foreach(string rel2 in lines){
-				if(rel2.IndexOf(ENGLISH) != -1){
+				if(System.Array.IndexOf(rel2.Split("\t"[0]), ENGLISH) == 2){
 					sihyou = rel2.ToUpper().Split("\t"[0]);
 				}
 				string[] dat = rel2.Split("\t"[0]);
@@ -87,7 +87,7 @@ public class ScriptLocalize : MonoBehaviour {
 				break;
 			}
 		}
-		result = datarow[idx];
+		result = idx < datarow.Length ? datarow[idx] : string.Empty;
 		
 		//例外処理、指定言語で見つからなかった場合は英語をデフォルトで返す
 		if(result == string.Empty){
