@@ -53,10 +53,10 @@ public class ScriptLocalize : MonoBehaviour {
 			
 			string[] lines = gRawData.text.Replace("\r", "").Split("\n"[0]);
 			foreach(string rel2 in lines){
-				if(System.Array.IndexOf(rel2.Split("\t"[0]), ENGLISH) == 2){
+				string[] dat = rel2.Split("\t"[0]);
+				if(System.Array.IndexOf(dat, ENGLISH) == 2){
 					sihyou = rel2.ToUpper().Split("\t"[0]);
 				}
-				string[] dat = rel2.Split("\t"[0]);
 				if(3 < dat.Length){
 					localizedata[dat[2]] = rel2;
 				}
