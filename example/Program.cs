@@ -35,6 +35,7 @@ public static class Program
 	public static bool command(string line)
 	{
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		float x, y;
 		switch (w.Length == 0 ? "" : w[0]) {
 		case "click": hold("Fire1", null, 0f); break;
 		case "menu": hold("Fire2", null, 0f); break;
@@ -44,12 +45,19 @@ public static class Program
 		case "left": hold(null, "Horizontal", -1f); break;
 		case "right": hold(null, "Horizontal", 1f); break;
 		case "wheel": hold(null, "Mouse ScrollWheel", -1f); break;
-		case "mouse": Input.mousePosition = new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture), 0f); break;
-		case "wait": run(float.Parse(w[1], CultureInfo.InvariantCulture)); return true;
+		case "mouse": if (!arg(w, 1, out x) || !arg(w, 2, out y)) { return false; } Input.mousePosition = new Vector3(x, y, 0f); break;
+		case "wait": if (!arg(w, 1, out x)) { return false; } run(x); return true;
 		default: return false;
 		}
 		run(1.5f);
 		return true;
+	}
+
+	// a command's number; false when it is missing or no number
+	static bool arg(string[] w, int i, out float v)
+	{
+		v = 0f;
+		return i < w.Length && float.TryParse(w[i], NumberStyles.Float, CultureInfo.InvariantCulture, out v);
 	}
 
 	public static void hold(string button, string axis, float value)
