@@ -267,13 +267,13 @@ public class JobTests
 		Input.mousePosition = new Vector3(100f, 200f, 0f);
 		Engine.step(Program.FRAME);
 		Assert.True(ScriptController.enableMouseScrollWheel && ScriptController.reading);
-		Assert.Equal(100, ScriptHisyo.getCursor(9));
-		Assert.Equal(200, ScriptHisyo.getCursor(10));
+		Assert.Equal(100, ScriptHisyo.getCursor((int)ScriptHisyo.KEY_MENU.CURSOR_X));
+		Assert.Equal(200, ScriptHisyo.getCursor((int)ScriptHisyo.KEY_MENU.CURSOR_Y));
 		Input.axes.Clear();
 		Input.held.Add("[8]");
 		Input.mousePosition = new Vector3(-5f, 200f, 0f);
 		Engine.step(Program.FRAME);
-		Assert.Equal(100, ScriptHisyo.getCursor(9));
+		Assert.Equal(100, ScriptHisyo.getCursor((int)ScriptHisyo.KEY_MENU.CURSOR_X));
 		Assert.True(ScriptController.menu_up);
 	}
 
@@ -290,7 +290,7 @@ public class JobTests
 		Assert.Equal(200, ScriptHisyo.getCGLayerWidth(90));
 		Assert.Equal(100, ScriptHisyo.getCGLayerHeight(90));
 		Assert.Equal(0.2f, ScriptCGLayer.getA(idx), 3);
-		ScriptHisyo.fitCGLayer(90, 2);
+		ScriptHisyo.fitCGLayer(90, (int)ScriptHisyo.UNITE.HEIGHT);
 		Assert.Equal(ScriptCGLayer.getCamLayerW(90, 1440), ScriptCGLayer.getScaleX(idx), 2);
 		ScriptHisyo.resizeCGLayer(90, 0.5f);
 		Assert.Equal(ScriptCGLayer.getCamLayerH(90, 50), ScriptCGLayer.getScaleY(idx), 2);
@@ -298,9 +298,9 @@ public class JobTests
 		ScriptHisyo.hoseiCGChara(12, 15, 0, 10);
 		Assert.Equal(ScriptCGLayer.getCamLayerY(15, 720 - (y + 10) - 40), ScriptCGLayer.getY(ScriptCGLayer.getCGLayerIdx(15)), 2);
 		ScriptController.menu_up = true;
-		Assert.True(ScriptHisyo.getKeyMenu(3));
-		Assert.False(ScriptHisyo.getKeyMenu(4));
-		Assert.Equal(-1, ScriptHisyo.getCursor(0));
+		Assert.True(ScriptHisyo.getKeyMenu((int)ScriptHisyo.KEY_MENU.MENU_UP));
+		Assert.False(ScriptHisyo.getKeyMenu((int)ScriptHisyo.KEY_MENU.MENU_DOWN));
+		Assert.Equal(-1, ScriptHisyo.getCursor((int)ScriptHisyo.KEY_MENU.NO));
 		ScriptHisyo.showSound("voice/v001", 2, -1);
 		Assert.Contains("sound v001 loop=True volume=1.00", Program.screen());
 		ScriptHisyo.hideSound(2);

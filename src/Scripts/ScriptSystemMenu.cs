@@ -162,7 +162,7 @@ public class ScriptSystemMenu : MonoBehaviour
             gTimer = 1;
 
             // ゲームのみのモードへ変更	
-            ScriptHisyo.switchGameMode(2, "");
+            ScriptHisyo.switchGameMode(ScriptHisyo.GAMEMODE_LEVEL1, "");
         }
     }
 

@@ -210,13 +210,13 @@ public class ScriptCGLayer : MonoBehaviour
 		float h = getTexHeight( idx );
 		// 比を維持
 		float got;
-		if(unite == 2)
+		if(unite == (int)UNITE.HEIGHT)
 		{
 			got = 720/h;//720が基準
 			w *= got;
 			h *= got;//縦を合わせる
 		}
-		else if(unite == 1)
+		else if(unite == (int)UNITE.WIDTH)
 		{
 			got = 1280/w;//1280が基準
 			w *= got;

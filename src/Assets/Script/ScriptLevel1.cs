@@ -91,7 +91,7 @@ public class ScriptLevel1 : MonoBehaviour
 		initSystem();
 		readScenario(DEFAULT_SCENARIO);
 		runScenario(string.Empty);
-		ScriptHisyo.setGameMode(2, string.Empty);
+		ScriptHisyo.setGameMode(ScriptHisyo.GAMEMODE_LEVEL1, string.Empty);
 		
 	}
 	public static void Update()
@@ -264,11 +264,11 @@ public class ScriptLevel1 : MonoBehaviour
 				}
 			}
 			
-			if(ScriptHisyo.getGameMode() == 2 && !trueselect){
+			if(ScriptHisyo.getGameMode() == ScriptHisyo.GAMEMODE_LEVEL1 && !trueselect){
 				//メッセージ表示モード＆セレクト中では無い
 				
 				//メッセージウィンドウのon/off切り替えを処理
-				if(ScriptHisyo.getKeyMenu(11)){
+				if(ScriptHisyo.getKeyMenu((int)ScriptHisyo.KEY_MENU.JUMP)){
 					if(msgwswitch == false){
 						if(msgwoff){
 							onMsgW();
@@ -286,7 +286,7 @@ public class ScriptLevel1 : MonoBehaviour
 				
 				if(!msgwoff){
 					
-					if(ScriptHisyo.getKeyMenu(1)){
+					if(ScriptHisyo.getKeyMenu((int)ScriptHisyo.KEY_MENU.READING)){
 						//決定
 						if(0 < ScriptMsgWindow.getAddTextLenMesW(1)){
 							//まだ文章が終わっていない
@@ -297,7 +297,7 @@ public class ScriptLevel1 : MonoBehaviour
 							runScenario(string.Empty);
 						}
 						gTimer = Time.deltaTime;
-						if(ScriptHisyo.getKeyMenu(2)){
+						if(ScriptHisyo.getKeyMenu((int)ScriptHisyo.KEY_MENU.QUICK)){
 							//メッセージ速度アップ
 							gTimer = 0.033f;
 						}else if(gTimer < 0.2f){
@@ -305,7 +305,7 @@ public class ScriptLevel1 : MonoBehaviour
 						}
 					}else if(ScriptController.menu_switch){
 						//システム呼び出し
-						ScriptHisyo.switchGameMode(1, string.Empty);
+						ScriptHisyo.switchGameMode(ScriptHisyo.GAMEMODE_SYSMENU, string.Empty);
 						gTimer = 1f;
 					}
 				}
@@ -584,7 +584,7 @@ public class ScriptLevel1 : MonoBehaviour
 		btny2 = new int[MAXBOTTON];
 		btntxtline = new string[MAXBOTTON];
 		
-		for(int i = 0; i < 8; i++){
+		for(int i = 0; i < MAXBOTTON; i++){
 			int sid = SELECT_MSGW_ID + i;
 			//id10-17を消す
 			ScriptMsgWindow.clearMesW(sid);
@@ -1125,18 +1125,18 @@ public class ScriptLevel1 : MonoBehaviour
 			} else if (txtcolumn [0] == "タウンマップ") {
 				//キー入力を処理する構造変更を行います。
 				string argstr = txtcolumn [1] + KUGIRI + txtcolumn [2] + KUGIRI + txtcolumn [3] + KUGIRI + txtcolumn [4] + KUGIRI + txtcolumn [5];
-				ScriptHisyo.switchGameMode(3, argstr);
+				ScriptHisyo.switchGameMode(ScriptHisyo.GAMEMODE_TOWNMAP, argstr);
 				break;
 			} else if (txtcolumn [0] == "ミニゲーム１") {
 				//キー入力を処理する構造変更を行います。
 				string argstr = string.Empty;
-				ScriptHisyo.switchGameMode(4, argstr);
+				ScriptHisyo.switchGameMode(ScriptHisyo.GAMEMODE_MINIGAME1, argstr);
 				break;
 			} else if (txtcolumn [0] == "SYSTEMGC") {
 				//特殊命令
 				string argstr = txtline;
 				grunScenario = false;
-				ScriptHisyo.switchGameMode(5, argstr);
+				ScriptHisyo.switchGameMode(ScriptHisyo.GAMEMODE_SYSTEMGC, argstr);
 				break;
 			} else {
 				if (viewScenario (txtcolumn) == true)
