@@ -277,7 +277,7 @@ public class ScriptSystemMenu : MonoBehaviour
             yy += ystep * 7;
         }
 
-        int gyou = ((int)STARTMSGW + 7 + 1);
+        int gyou = STARTMSGW + 7 + 1;
         layer = 103;
 
         ScriptMsgWindow.setRectMesW(gyou, xx, yy, 500, 32);
@@ -293,7 +293,7 @@ public class ScriptSystemMenu : MonoBehaviour
 
     // ボタンメニューに対するカーソルを削除
     private static void hideCur() {
-        int gyou = ((int)STARTMSGW + 7 + 1);
+        int gyou = STARTMSGW + 7 + 1;
         ScriptMsgWindow.clearMesW(gyou);
 
         btncur = -1;

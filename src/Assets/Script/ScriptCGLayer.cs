@@ -521,7 +521,7 @@ public class ScriptCGLayer : MonoBehaviour
 			gmeshfilter[ i ] = (MeshFilter)ScriptObject.allobj[ gobj[ i ] ].AddComponent( "MeshFilter" );
 			gmeshrenderer[ i ] = (MeshRenderer)ScriptObject.allobj[ gobj[ i ] ].AddComponent( "MeshRenderer" );
 			gmeshfilter[ i ].sharedMesh = mesh;
-			((Material)gmeshrenderer[ i ].material).color = new Color( 1 , 1 , 1 , 1 );
+			gmeshrenderer[ i ].material.color = new Color( 1 , 1 , 1 , 1 );
 			ScriptObject.dep_setName( gobj[ i ] , string.Empty );
 			ScriptObject.dep_offActiveObj( gobj[ i ] );
 		}

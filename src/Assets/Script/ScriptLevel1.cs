@@ -1153,7 +1153,7 @@ public class ScriptLevel1 : MonoBehaviour
 		//トランジション登録
 		int i;
 		for(i = 0; i < TRANSMAX; i++){
-			if((int)transMode[i] == (int)TRANSMODE.NONE){
+			if(transMode[i] == (int)TRANSMODE.NONE){
 				break;
 			}
 		}
@@ -1175,7 +1175,7 @@ public class ScriptLevel1 : MonoBehaviour
 	{
 		int cnt = 0;
 		for(int i = 0; i < TRANSMAX; i++){
-			if((int)transMode[i] != (int)TRANSMODE.NONE){
+			if(transMode[i] != (int)TRANSMODE.NONE){
 				gTransTimer[i] = 0f;
 				cnt++;
 			}

@@ -38,8 +38,8 @@ public class ScriptPlane : MonoBehaviour
             for (int i = 0; i < MAXOBJ; i++)
             {
                 gobj[i] = ScriptObject.newObj();
-                gmeshfilter[i] = ((GameObject)ScriptObject.allobj[gobj[i]]).AddComponent(typeof(MeshFilter)) as MeshFilter;
-                gmeshrenderer[i] = ((GameObject)ScriptObject.allobj[gobj[i]]).AddComponent(typeof(MeshRenderer)) as MeshRenderer;
+                gmeshfilter[i] = ScriptObject.allobj[gobj[i]].AddComponent(typeof(MeshFilter)) as MeshFilter;
+                gmeshrenderer[i] = ScriptObject.allobj[gobj[i]].AddComponent(typeof(MeshRenderer)) as MeshRenderer;
             }
         }
     }

@@ -275,8 +275,8 @@ public class ScriptText : MonoBehaviour
         for (int i = 0; i < MAXOBJ; i++)
         {
             gobj[i] = ScriptObject.newObj();
-            gtxtmesh[i] = ((GameObject)ScriptObject.allobj[gobj[i]]).AddComponent(typeof(TextMesh)) as TextMesh;
-            gmeshrend[i] = ((GameObject)ScriptObject.allobj[gobj[i]]).GetComponent(typeof(MeshRenderer)) as MeshRenderer;
+            gtxtmesh[i] = ScriptObject.allobj[gobj[i]].AddComponent(typeof(TextMesh)) as TextMesh;
+            gmeshrend[i] = ScriptObject.allobj[gobj[i]].GetComponent(typeof(MeshRenderer)) as MeshRenderer;
 			
             gtxtmesh[i].font = Resources.Load(gresfont[0]) as Font;
             gmeshrend[i].material = Resources.Load(gresfont[0], typeof(Material)) as Material;
@@ -300,8 +300,8 @@ public class ScriptText : MonoBehaviour
     {
         //状態のインスタンス化
         gobj[idx] = ScriptObject.newObj();
-        gtxtmesh[idx] = ((GameObject)ScriptObject.allobj[gobj[idx]]).AddComponent(typeof(TextMesh)) as TextMesh;
-        gmeshrend[idx] = ((GameObject)ScriptObject.allobj[gobj[idx]]).AddComponent(typeof(MeshRenderer)) as MeshRenderer;
+        gtxtmesh[idx] = ScriptObject.allobj[gobj[idx]].AddComponent(typeof(TextMesh)) as TextMesh;
+        gmeshrend[idx] = ScriptObject.allobj[gobj[idx]].AddComponent(typeof(MeshRenderer)) as MeshRenderer;
 
     }
 
@@ -316,8 +316,8 @@ public class ScriptText : MonoBehaviour
     {
         dep_setFont(idx_b, gfontfile[idx_a], (int)(gfontsize[idx_a] * 10));
 
-        ((GameObject)ScriptObject.allobj[gobj[idx_b]]).transform.localPosition = ((GameObject)ScriptObject.allobj[gobj[idx_a]]).transform.localPosition;
-        ((GameObject)ScriptObject.allobj[gobj[idx_b]]).transform.localScale = ((GameObject)ScriptObject.allobj[gobj[idx_a]]).transform.localScale;
+        ScriptObject.allobj[gobj[idx_b]].transform.localPosition = ScriptObject.allobj[gobj[idx_a]].transform.localPosition;
+        ScriptObject.allobj[gobj[idx_b]].transform.localScale = ScriptObject.allobj[gobj[idx_a]].transform.localScale;
 
         gtxtmesh[idx_b].text = gtxtmesh[idx_a].text;
     }
