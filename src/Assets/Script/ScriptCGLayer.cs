@@ -316,9 +316,7 @@ public class ScriptCGLayer : MonoBehaviour
 	/** 自動インクリメント設定 */
 	public static int setCG( string filename , bool alpha )
 	{
-		int idx = -1;
-
-		idx = dep_getIdx();
+		int idx = dep_getIdx();
 		if ( 0 <= idx ) { idx = setCG( idx , filename , alpha ); }
 
 		return idx;
@@ -563,9 +561,7 @@ public class ScriptCGLayer : MonoBehaviour
 
 	/** テクスチャ設定 */
 	static public int dep_setTexture( int idx , string filename ){
-		Texture2D tex = new Texture2D( 4 , 4 );
-			
-		tex = (Texture2D)Resources.Load(filename);
+		Texture2D tex = (Texture2D)Resources.Load(filename);
 		if(tex == null){
 			Debug.Log( "read error :" +filename );
 			filename = string.Empty;

@@ -712,8 +712,7 @@ public class ScriptLevel1 : MonoBehaviour
 			return;
 		}
 		
-		Hashtable tmp_savedata = new Hashtable();
-		tmp_savedata = (Hashtable)savedata.Clone();
+		Hashtable tmp_savedata = (Hashtable)savedata.Clone();
 		//一旦CGレイヤーを取り除いて改めて表示
 		initSystem();
 		//メッセージにフィードバックする文章がクリアされてしまう為、項目を退避
@@ -738,8 +737,7 @@ public class ScriptLevel1 : MonoBehaviour
 			if (txtcolumn [0] == "アンカー"
 					&& txtcolumn [1] == (string)tmp_savedata["anchor"]) {
 				//見付かった
-				string tmp_int = (string)tmp_savedata["sinaline"];
-				scenacnt = scenacnt + int.Parse(tmp_int);
+				scenacnt = scenacnt + int.Parse((string)tmp_savedata["sinaline"]);
 				break;
 			}
 		}
@@ -827,7 +825,6 @@ public class ScriptLevel1 : MonoBehaviour
 		sinadef = new Hashtable ();
 		sinasta = 0;
 		
-		string txtline;
 		string[] txtcolumn;
 		string scce_set = string.Empty;
 		int intval = 0;
@@ -837,9 +834,7 @@ public class ScriptLevel1 : MonoBehaviour
 		string dirName;
 
 		
-		foreach (string txttmpline in txtdata) {
-				
-			txtline = txttmpline;
+		foreach (string txtline in txtdata) {
 			
 			sinasta++;
 			
@@ -1086,8 +1081,7 @@ public class ScriptLevel1 : MonoBehaviour
 		while (scenacnt < maxloop) {
 			
 			txtline = txtdata[scenacnt++];
-			string tmp_savedata_sinaline = (string)savedata["sinaline"];
-			savedata ["sinaline"] = string.Empty + (int.Parse(tmp_savedata_sinaline) + 1);
+			savedata ["sinaline"] = string.Empty + (int.Parse((string)savedata["sinaline"]) + 1);
 			//行を1行読み込み
 			//マスコメントは飛ばす
 			if (txtline.IndexOf ("//") == 0) {
@@ -1222,12 +1216,9 @@ public class ScriptLevel1 : MonoBehaviour
 			}else{
 				filename = scenariodict[0] + scenarioandst[3];
 			}
-			dirName = scenarioandst[4];
-			sid = int.Parse(dirName);
-			dirName = scenarioandst[5];
-			lid = int.Parse(dirName);
-			dirName = (string)sinalayer[txtcolumn[1]];
-			tmp_sinalayer_int = int.Parse(dirName);
+			sid = int.Parse(scenarioandst[4]);
+			lid = int.Parse(scenarioandst[5]);
+			tmp_sinalayer_int = int.Parse((string)sinalayer[txtcolumn[1]]);
 			savedata["layer" + tmp_sinalayer_int] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
 					showCG (filename, tmp_sinalayer_int * LAYERHOSEI, sid, lid, txtcolumn [4]);
 		}else if(scename == "cgchara"){
@@ -1239,23 +1230,18 @@ public class ScriptLevel1 : MonoBehaviour
 				//0がディレクトリ名
 				filename = scenariodict[0] + scenarioandst[3];
 			}
-			dirName = (string)sinalayer[txtcolumn[1]];
-			tmp_sinalayer_int = int.Parse(dirName);
+			tmp_sinalayer_int = int.Parse((string)sinalayer[txtcolumn[1]]);
 			savedata["layer" + tmp_sinalayer_int] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
 			//共通
-			string tmp_str = scenarioandst[13];
-			float tmp_kao_hiritu = float.Parse(tmp_str);
-			tmp_str = scenarioandst[14];
-			float tmp_kaoY = float.Parse(tmp_str);
+			float tmp_kao_hiritu = float.Parse(scenarioandst[13]);
+			float tmp_kaoY = float.Parse(scenarioandst[14]);
 			
 			//顔以下の輪郭
 			showCGChara(filename, tmp_sinalayer_int  * LAYERHOSEI, 0, 0 + (int)tmp_kaoY, tmp_kao_hiritu);
 			animelayer[LAYERCHARASTR * 0] = tmp_sinalayer_int  * LAYERHOSEI;
 			
-			tmp_str = scenarioandst[7];
-			int tmp_wx = (int)float.Parse(tmp_str);
-			tmp_str = scenarioandst[8];
-			int tmp_wy = (int)float.Parse(tmp_str);
+			int tmp_wx = (int)float.Parse(scenarioandst[7]);
+			int tmp_wy = (int)float.Parse(scenarioandst[8]);
 			//+3 目を開けている用のレイヤー
 			//x座標,y座標,拡大縮小率
 	if(scenarioandst[4] == string.Empty){
@@ -1293,10 +1279,8 @@ public class ScriptLevel1 : MonoBehaviour
 			}
 			
 			//口（瞬き連動無し）
-			tmp_str = scenarioandst[11];
-			tmp_wx = (int)float.Parse(tmp_str);
-			tmp_str = scenarioandst[12];
-			tmp_wy = (int)float.Parse(tmp_str);
+			tmp_wx = (int)float.Parse(scenarioandst[11]);
+			tmp_wy = (int)float.Parse(scenarioandst[12]);
 			//+4
 	if(scenarioandst[9] == string.Empty){
 		filename = "";
@@ -1323,31 +1307,20 @@ public class ScriptLevel1 : MonoBehaviour
 				filename = scenariodict[0] + scenarioandst[3];
 			}
 			//形状・光源の位置
-			dirName = scenarioandst[4];
-			sid = int.Parse(dirName);
-			dirName = scenarioandst[5];
-			lid = int.Parse(dirName);
-			dirName = scenarioandst[6];
-			int zlid = int.Parse(dirName);
-			dirName = scenarioandst[7];
-			float scenpulsZ = float.Parse(dirName);
-			dirName = (string)sinalayer[txtcolumn[1]];
-			tmp_sinalayer_int = int.Parse(dirName);
+			sid = int.Parse(scenarioandst[4]);
+			lid = int.Parse(scenarioandst[5]);
+			int zlid = int.Parse(scenarioandst[6]);
+			float scenpulsZ = float.Parse(scenarioandst[7]);
+			tmp_sinalayer_int = int.Parse((string)sinalayer[txtcolumn[1]]);
 			savedata["layer" + tmp_sinalayer_int] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
 			showModel(filename, tmp_sinalayer_int * LAYERHOSEI, sid, lid, zlid, txtcolumn [4]);
 		}else if(scename == "msgtext"){
-			dirName = scenarioandst[3];
-			nowfontsize = int.Parse(dirName);
-			dirName = scenarioandst[4];
-			sid = int.Parse(dirName);
-			dirName = scenarioandst[5];
-			lid = int.Parse(dirName);
-			dirName = scenarioandst[6];
-			int sid2 = int.Parse(dirName);
-			dirName = scenarioandst[7];
-			int lid2 = int.Parse(dirName);
-			dirName = (string)sinalayer[txtcolumn[1]];
-			tmp_sinalayer_int = int.Parse(dirName);
+			nowfontsize = int.Parse(scenarioandst[3]);
+			sid = int.Parse(scenarioandst[4]);
+			lid = int.Parse(scenarioandst[5]);
+			int sid2 = int.Parse(scenarioandst[6]);
+			int lid2 = int.Parse(scenarioandst[7]);
+			tmp_sinalayer_int = int.Parse((string)sinalayer[txtcolumn[1]]);
 			savedata["msgtext"] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
 			showMsgW (1, tmp_sinalayer_int * LAYERHOSEI, sid, lid, sid2, lid2);
 			if(txtcolumn[5] == string.Empty){
@@ -1362,16 +1335,11 @@ public class ScriptLevel1 : MonoBehaviour
 				filename = scenariodict[0] + scenarioandst[3];
 			}
 			//ウインドウ座標（移動なし)
-			dirName = scenarioandst[4];
-			sid = int.Parse(dirName);
-			dirName = scenarioandst[5];
-			lid = int.Parse(dirName);
-			dirName = scenarioandst[6];
-			int sid2 = int.Parse(dirName);
-			dirName = scenarioandst[7];
-			int lid2 = int.Parse(dirName);
-			dirName = (string)sinalayer[txtcolumn[1]];
-			tmp_sinalayer_int = int.Parse(dirName);
+			sid = int.Parse(scenarioandst[4]);
+			lid = int.Parse(scenarioandst[5]);
+			int sid2 = int.Parse(scenarioandst[6]);
+			int lid2 = int.Parse(scenarioandst[7]);
+			tmp_sinalayer_int = int.Parse((string)sinalayer[txtcolumn[1]]);
 			indicatorlayer = tmp_sinalayer_int * LAYERHOSEI + 1;
 			
 			savedata["layer" + tmp_sinalayer_int] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
@@ -1381,10 +1349,8 @@ public class ScriptLevel1 : MonoBehaviour
 			filename = scenariodict[0] + scenarioandst[3];
 			//サウンド用
 			savedata["sound"] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
-			dirName = scenarioandst[4];
-			int loop = int.Parse(dirName);
-			dirName = scenariodict[2];
-			tmp_sinalayer_int = int.Parse(dirName);
+			int loop = int.Parse(scenarioandst[4]);
+			tmp_sinalayer_int = int.Parse(scenariodict[2]);
 			showSound(tmp_sinalayer_int, filename, loop, txtcolumn[4]);
 		}
 		
@@ -1412,8 +1378,7 @@ public class ScriptLevel1 : MonoBehaviour
 				if(txtcolumn[3] != string.Empty){
 					//サウンド
 					filename = scenariodict[1] + txtcolumn[3];
-					dirName = scenariodict[2];
-					tmp_sinalayer_int = int.Parse(dirName);
+					tmp_sinalayer_int = int.Parse(scenariodict[2]);
 					showSound(tmp_sinalayer_int, filename, 1, string.Empty);
 				}
 			savedata["msg"] = "msg" + "\t" + txtcolumn[1] + "\t" + "" + "\t" + txtcolumn[3] + "\t" + "" + "\t" + txtcolumn[5];

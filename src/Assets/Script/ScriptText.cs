@@ -390,15 +390,13 @@ public class ScriptText : MonoBehaviour
     {
         string w_string = dep_getText(idx);
         float w = ScriptUtility.getLengthHalf(w_string) / 2.0f;
-        float x = w * gfontsize[idx] * ScriptObject.dep_getScaleX(gobj[idx]);
-        return x;
+        return w * gfontsize[idx] * ScriptObject.dep_getScaleX(gobj[idx]);
     }
 
     //textの高さ取得
     static float dep_getHeight(int idx)
     {
-        float z = gfontsize[idx] * ScriptObject.dep_getScaleY(gobj[idx]);
-        return z;
+        return gfontsize[idx] * ScriptObject.dep_getScaleY(gobj[idx]);
     }
 
 }
