@@ -826,7 +826,7 @@ public class ScriptLevel1 : MonoBehaviour
 		sinasta = 0;
 		
 		string[] txtcolumn;
-		string scce_set = string.Empty;
+		string marker = string.Empty;
 		int intval = 0;
 		int dirval = 0;
 		float floatval;
@@ -845,24 +845,24 @@ public class ScriptLevel1 : MonoBehaviour
 			
 			txtcolumn = txtline.Split("\t"[0]);
 			if (txtcolumn [0] == "marker") {
-				scce_set = txtcolumn [1];
-				if (scce_set == "scenario") {
+				marker = txtcolumn [1];
+				if (marker == "scenario") {
 					//ストーリースタート
 					break;
 				}
-			} else if (scce_set == "layer") {
+			} else if (marker == "layer") {
 				//レイヤー管理
 				if(int.TryParse(txtcolumn[2], out intval) == false){
 					txtcolumn[2] = "0";
 					Debug.Log ("レイヤー構造番号に数値以外が記述されていますので修正して下さい。");
 				}
 				sinalayer.Add (txtcolumn [1], txtcolumn [2]);
-			} else if (scce_set == "directory") {
+			} else if (marker == "directory") {
 					//ディレクトリ管理
 					//管理は[ディレクトリ名]にリソースのディレクトリ名を持たせる
 					sinadir.Add (txtcolumn [1], txtcolumn [2] + "/" + "\t" + txtcolumn [3] + "/" + "\t" + dirval);
 					dirval++;
-			} else if (scce_set == "cg") {
+			} else if (marker == "cg") {
 				//背景管理
 					//CGレイヤー	
 					
@@ -878,11 +878,11 @@ public class ScriptLevel1 : MonoBehaviour
 						}
 						txtcolumn[5] = "0";
 					}
-					txtcolumn[0] = scce_set;
+					txtcolumn[0] = marker;
 					//ここを変更したら実行時にエラー
 					txt_joined  = string.Join("\t", txtcolumn);
 					sinadef.Add(txtcolumn[1] + "\t" + txtcolumn[2], txt_joined);
-			}else if (scce_set == "cgchara") {
+			}else if (marker == "cgchara") {
 				//CGキャラ用管理
 					//CGキャラレイヤー (目-口)	
 					
@@ -920,10 +920,10 @@ public class ScriptLevel1 : MonoBehaviour
 					if(sinalayer[txtcolumn[1]] == null){
 						Debug.Log("キャラ画像設定 " + txtcolumn[1] + " " + txtcolumn[2] + " のレイヤー設定がされていません");
 					}
-					txtcolumn[0] = scce_set;
+					txtcolumn[0] = marker;
 					txt_joined  = string.Join("\t", txtcolumn);
 					sinadef.Add(txtcolumn[1] + "\t" + txtcolumn[2], txt_joined);
-			}else if (scce_set == "model") {
+			}else if (marker == "model") {
 				//3Dモデル管理
 					//モデルレイヤー
 					if(float.TryParse(txtcolumn[4], out floatval) == false){
@@ -941,11 +941,11 @@ public class ScriptLevel1 : MonoBehaviour
 					if(float.TryParse(txtcolumn[6], out floatval) == false){
 						txtcolumn[6] = "1.0";
 					}
-					txtcolumn[0] = scce_set;
+					txtcolumn[0] = marker;
 					//ここを変更したら実行時にエラー
 					txt_joined  = string.Join("\t", txtcolumn);
 					sinadef.Add(txtcolumn[1] + "\t" + txtcolumn[2], txt_joined);
-			} else if (scce_set == "msgwindow") {
+			} else if (marker == "msgwindow") {
 					//msgwindw管理
 					dirName = (string)sinadir [txtcolumn [1]];
 					if (dirName == null) {
@@ -966,11 +966,11 @@ public class ScriptLevel1 : MonoBehaviour
 						}
 						txtcolumn[5] = "0";
 					}
-					txtcolumn[0] = scce_set;
+					txtcolumn[0] = marker;
 					//ここを変更したら実行時にエラー
 					txt_joined  = string.Join("\t", txtcolumn);
 					sinadef.Add(txtcolumn[1] + "\t" + txtcolumn[2], txt_joined);
-			} else if (scce_set == "msgtext") {
+			} else if (marker == "msgtext") {
 				//msgtextw管理
 				//メッセージ
 					if(int.TryParse(txtcolumn[3], out intval) == false){
@@ -1003,16 +1003,16 @@ public class ScriptLevel1 : MonoBehaviour
 						}
 						txtcolumn[7] = "0";
 					}
-					txtcolumn[0] = scce_set;
+					txtcolumn[0] = marker;
 					//ここを変更したら実行時にエラー
 					txt_joined  = string.Join("\t", txtcolumn);
 					sinadef.Add(txtcolumn[1] + "\t" + txtcolumn[2], txt_joined);
-			} else if (scce_set == "decolation") {
+			} else if (marker == "decolation") {
 					//装飾(個別定義になっていない場合の全体定義）メッセージwindow管理
-					txtcolumn[0] = scce_set;
+					txtcolumn[0] = marker;
 					txt_joined  = string.Join("\t", txtcolumn);
 					sinadef.Add( "decolation" + "\t" + txtcolumn[1], txt_joined);
-			} else if (scce_set == "sound") {
+			} else if (marker == "sound") {
 				//サウンド管理
 					if(int.TryParse(txtcolumn[4], out intval) == false){
 						if(txtcolumn[4] != string.Empty){
@@ -1038,7 +1038,7 @@ public class ScriptLevel1 : MonoBehaviour
 						}
 						txtcolumn[7] = "0";
 					}
-					txtcolumn[0] = scce_set;
+					txtcolumn[0] = marker;
 					//ここを変更したら実行時にエラー
 					txt_joined  = string.Join("\t", txtcolumn);
 					sinadef.Add(txtcolumn[1] + "\t" + txtcolumn[2], txt_joined);
@@ -1181,8 +1181,8 @@ public class ScriptLevel1 : MonoBehaviour
 	{
 		string scename = string.Empty;
 		//背景設定
-		string[] scenarioandst = null;
-		string[] scenariodict = null;
+		string[] defcolumn = null;
+		string[] dircolumn = null;
 		string filename;
 		string dirName;
 		int tmp_sinalayer_int = 0;
@@ -1196,7 +1196,7 @@ public class ScriptLevel1 : MonoBehaviour
 				//行の保存はしない
 				return false;
 			}
-			scenariodict = dirName.Split("\t"[0]);
+			dircolumn = dirName.Split("\t"[0]);
 			if(txtcolumn[2] != string.Empty){
 				//空白で無い時はデフォ設定で動作
 				filename = (string)sinadef[txtcolumn[1] + "\t" + txtcolumn[2]];
@@ -1204,69 +1204,69 @@ public class ScriptLevel1 : MonoBehaviour
 					Debug.Log (txtcolumn [1] + " " + txtcolumn [2] + "の設定が行われていません");
 					return false;
 				}
-				scenarioandst = filename.Split("\t"[0]);
-				scename = scenarioandst[0];
+				defcolumn = filename.Split("\t"[0]);
+				scename = defcolumn[0];
 			}
 		}
-		int sid;
-		int lid;
+		int x;
+		int y;
 		if(scename == "cg"){
-			if(scenarioandst[3] == string.Empty){
+			if(defcolumn[3] == string.Empty){
 				filename = "";
 			}else{
-				filename = scenariodict[0] + scenarioandst[3];
+				filename = dircolumn[0] + defcolumn[3];
 			}
-			sid = int.Parse(scenarioandst[4]);
-			lid = int.Parse(scenarioandst[5]);
+			x = int.Parse(defcolumn[4]);
+			y = int.Parse(defcolumn[5]);
 			tmp_sinalayer_int = int.Parse((string)sinalayer[txtcolumn[1]]);
 			savedata["layer" + tmp_sinalayer_int] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
-					showCG (filename, tmp_sinalayer_int * LAYERHOSEI, sid, lid, txtcolumn [4]);
+					showCG (filename, tmp_sinalayer_int * LAYERHOSEI, x, y, txtcolumn [4]);
 		}else if(scename == "cgchara"){
 			//キャラレイヤー
 			const int LAYERCHARASTR = 6;
-			if(scenarioandst[3] == string.Empty){
+			if(defcolumn[3] == string.Empty){
 				filename = "";
 			}else{
 				//0がディレクトリ名
-				filename = scenariodict[0] + scenarioandst[3];
+				filename = dircolumn[0] + defcolumn[3];
 			}
 			tmp_sinalayer_int = int.Parse((string)sinalayer[txtcolumn[1]]);
 			savedata["layer" + tmp_sinalayer_int] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
 			//共通
-			float tmp_kao_hiritu = float.Parse(scenarioandst[13]);
-			float tmp_kaoY = float.Parse(scenarioandst[14]);
+			float tmp_kao_hiritu = float.Parse(defcolumn[13]);
+			float tmp_kaoY = float.Parse(defcolumn[14]);
 			
 			//顔以下の輪郭
 			showCGChara(filename, tmp_sinalayer_int  * LAYERHOSEI, 0, 0 + (int)tmp_kaoY, tmp_kao_hiritu);
 			animelayer[LAYERCHARASTR * 0] = tmp_sinalayer_int  * LAYERHOSEI;
 			
-			int tmp_wx = (int)float.Parse(scenarioandst[7]);
-			int tmp_wy = (int)float.Parse(scenarioandst[8]);
+			int tmp_wx = (int)float.Parse(defcolumn[7]);
+			int tmp_wy = (int)float.Parse(defcolumn[8]);
 			//+3 目を開けている用のレイヤー
 			//x座標,y座標,拡大縮小率
-	if(scenarioandst[4] == string.Empty){
+	if(defcolumn[4] == string.Empty){
 		filename = "";
 	}else{
-		filename = scenariodict[0] + scenarioandst[4];
+		filename = dircolumn[0] + defcolumn[4];
 	}
 			showCGChara2(filename, tmp_sinalayer_int  * LAYERHOSEI, tmp_sinalayer_int  * LAYERHOSEI + 3,
 					 0 + tmp_wx, (int)(tmp_kaoY + tmp_wy), tmp_kao_hiritu);
 			animelayer[LAYERCHARASTR * 0 + 1] = tmp_sinalayer_int  * LAYERHOSEI + 3;
 			//+2 目を閉じる用のレイヤー
-	if(scenarioandst[5] == string.Empty){
+	if(defcolumn[5] == string.Empty){
 		filename = "";
 	}else{
-		filename = scenariodict[0] + scenarioandst[5];
+		filename = dircolumn[0] + defcolumn[5];
 	}
 			loadCGChara2(filename, tmp_sinalayer_int  * LAYERHOSEI, tmp_sinalayer_int  * LAYERHOSEI + 2,
 					 0 + tmp_wx, (int)(tmp_kaoY + tmp_wy), tmp_kao_hiritu);
 			animelayer[LAYERCHARASTR * 0 + 2] = tmp_sinalayer_int  * LAYERHOSEI + 2;
 			
 			//+1 目を閉じる用のレイヤー
-	if(scenarioandst[6] == string.Empty){
+	if(defcolumn[6] == string.Empty){
 		filename = "";
 	}else{
-		filename = scenariodict[0] + scenarioandst[6];
+		filename = dircolumn[0] + defcolumn[6];
 		}
 			loadCGChara2(filename, tmp_sinalayer_int  * LAYERHOSEI, tmp_sinalayer_int  * LAYERHOSEI + 1,
 					 0 + tmp_wx, (int)(tmp_kaoY + tmp_wy), tmp_kao_hiritu);
@@ -1279,78 +1279,78 @@ public class ScriptLevel1 : MonoBehaviour
 			}
 			
 			//口（瞬き連動無し）
-			tmp_wx = (int)float.Parse(scenarioandst[11]);
-			tmp_wy = (int)float.Parse(scenarioandst[12]);
+			tmp_wx = (int)float.Parse(defcolumn[11]);
+			tmp_wy = (int)float.Parse(defcolumn[12]);
 			//+4
-	if(scenarioandst[9] == string.Empty){
+	if(defcolumn[9] == string.Empty){
 		filename = "";
 	}else{
-		filename = scenariodict[0] + scenarioandst[9];
+		filename = dircolumn[0] + defcolumn[9];
 	}
 			showCGChara2(filename, tmp_sinalayer_int  * LAYERHOSEI, tmp_sinalayer_int  * LAYERHOSEI + 4,
 					 0 + tmp_wx, (int)(tmp_kaoY + tmp_wy), tmp_kao_hiritu);
 			animelayer[LAYERCHARASTR * 0 + 4] = tmp_sinalayer_int  * LAYERHOSEI + 4;
 			//+5
-	if(scenarioandst[10] == string.Empty){
+	if(defcolumn[10] == string.Empty){
 		filename = "";
 	}else{
-		filename = scenariodict[0] + scenarioandst[10];
+		filename = dircolumn[0] + defcolumn[10];
 	}
 			loadCGChara2(filename, tmp_sinalayer_int  * LAYERHOSEI, tmp_sinalayer_int  * LAYERHOSEI + 5,
 					 0 + tmp_wx, (int)(tmp_kaoY + tmp_wy), tmp_kao_hiritu);
 			animelayer[LAYERCHARASTR * 0 + 5] = tmp_sinalayer_int  * LAYERHOSEI + 5;
 		}else if(scename == "model"){
 			//ディレクトリ指定
-			if(scenarioandst[3] == string.Empty){
+			if(defcolumn[3] == string.Empty){
 				filename = "";
 			}else{
-				filename = scenariodict[0] + scenarioandst[3];
+				filename = dircolumn[0] + defcolumn[3];
 			}
 			//形状・光源の位置
-			sid = int.Parse(scenarioandst[4]);
-			lid = int.Parse(scenarioandst[5]);
-			int zlid = int.Parse(scenarioandst[6]);
-			float scenpulsZ = float.Parse(scenarioandst[7]);
+			x = int.Parse(defcolumn[4]);
+			y = int.Parse(defcolumn[5]);
+			int z = int.Parse(defcolumn[6]);
+			float scenpulsZ = float.Parse(defcolumn[7]);
 			tmp_sinalayer_int = int.Parse((string)sinalayer[txtcolumn[1]]);
 			savedata["layer" + tmp_sinalayer_int] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
-			showModel(filename, tmp_sinalayer_int * LAYERHOSEI, sid, lid, zlid, txtcolumn [4]);
+			showModel(filename, tmp_sinalayer_int * LAYERHOSEI, x, y, z, txtcolumn [4]);
 		}else if(scename == "msgtext"){
-			nowfontsize = int.Parse(scenarioandst[3]);
-			sid = int.Parse(scenarioandst[4]);
-			lid = int.Parse(scenarioandst[5]);
-			int sid2 = int.Parse(scenarioandst[6]);
-			int lid2 = int.Parse(scenarioandst[7]);
+			nowfontsize = int.Parse(defcolumn[3]);
+			x = int.Parse(defcolumn[4]);
+			y = int.Parse(defcolumn[5]);
+			int w = int.Parse(defcolumn[6]);
+			int h = int.Parse(defcolumn[7]);
 			tmp_sinalayer_int = int.Parse((string)sinalayer[txtcolumn[1]]);
 			savedata["msgtext"] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
-			showMsgW (1, tmp_sinalayer_int * LAYERHOSEI, sid, lid, sid2, lid2);
+			showMsgW (1, tmp_sinalayer_int * LAYERHOSEI, x, y, w, h);
 			if(txtcolumn[5] == string.Empty){
 				setTextMsgW (1, string.Empty, 1);
 				//行の保存はしない
 				return false;
 			}
 		}else if(scename == "msgwindow"){
-			if(scenarioandst[3] == string.Empty){
+			if(defcolumn[3] == string.Empty){
 				filename = "";
 			}else{
-				filename = scenariodict[0] + scenarioandst[3];
+				filename = dircolumn[0] + defcolumn[3];
 			}
 			//ウインドウ座標（移動なし)
-			sid = int.Parse(scenarioandst[4]);
-			lid = int.Parse(scenarioandst[5]);
-			int sid2 = int.Parse(scenarioandst[6]);
-			int lid2 = int.Parse(scenarioandst[7]);
+			x = int.Parse(defcolumn[4]);
+			y = int.Parse(defcolumn[5]);
+			int w = int.Parse(defcolumn[6]);
+			int h = int.Parse(defcolumn[7]);
 			tmp_sinalayer_int = int.Parse((string)sinalayer[txtcolumn[1]]);
 			indicatorlayer = tmp_sinalayer_int * LAYERHOSEI + 1;
 			
 			savedata["layer" + tmp_sinalayer_int] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
 			
-			showCGMsgW(filename, tmp_sinalayer_int * LAYERHOSEI, sid, lid, sid2, lid2);
+			showCGMsgW(filename, tmp_sinalayer_int * LAYERHOSEI, x, y, w, h);
 		}else if(scename == "sound"){
-			filename = scenariodict[0] + scenarioandst[3];
+			filename = dircolumn[0] + defcolumn[3];
 			//サウンド用
 			savedata["sound"] = scename + "\t" + txtcolumn[1] + "\t" + txtcolumn[2];
-			int loop = int.Parse(scenarioandst[4]);
-			tmp_sinalayer_int = int.Parse(scenariodict[2]);
+			int loop = int.Parse(defcolumn[4]);
+			tmp_sinalayer_int = int.Parse(dircolumn[2]);
 			showSound(tmp_sinalayer_int, filename, loop, txtcolumn[4]);
 		}
 		
@@ -1367,8 +1367,8 @@ public class ScriptLevel1 : MonoBehaviour
 				if(dirName == null){
 					setDecoMsgW ();
 				}else{
-					scenarioandst = dirName.Split("\t"[0]);
-					setDecoMsgW (1, int.Parse(scenarioandst[2]), scenarioandst[3], nowfontsize, true);
+					defcolumn = dirName.Split("\t"[0]);
+					setDecoMsgW (1, int.Parse(defcolumn[2]), defcolumn[3], nowfontsize, true);
 				}
 					if(txtcolumn[4] == "add"){
 						addTextMsgW (1, txt, 1);
@@ -1377,8 +1377,8 @@ public class ScriptLevel1 : MonoBehaviour
 					}
 				if(txtcolumn[3] != string.Empty){
 					//サウンド
-					filename = scenariodict[1] + txtcolumn[3];
-					tmp_sinalayer_int = int.Parse(scenariodict[2]);
+					filename = dircolumn[1] + txtcolumn[3];
+					tmp_sinalayer_int = int.Parse(dircolumn[2]);
 					showSound(tmp_sinalayer_int, filename, 1, string.Empty);
 				}
 			savedata["msg"] = "msg" + "\t" + txtcolumn[1] + "\t" + "" + "\t" + txtcolumn[3] + "\t" + "" + "\t" + txtcolumn[5];

@@ -139,7 +139,7 @@ public class ScriptMsgWindow : MonoBehaviour
 		//telop/talk 2つ取得
 		//影2つ取得
         int i, n;
-        int shakehi = 0;
+        int shadowid = 0;
         float x, y, z;
         float sizew;
         int next_textid = gaddTextid[msgwid];
@@ -150,7 +150,7 @@ public class ScriptMsgWindow : MonoBehaviour
             if (gmsgwTextId[MAXTEXTID * msgwid + i * 3] == -1)
             {
                 n = MAXTEXTID * msgwid + i * 3; //celltextid;
-                shakehi = n + 1;
+                shadowid = n + 1;
 
                 gmsgwTextId[MAXTEXTID * msgwid + i * 3] = n;
 
@@ -203,15 +203,15 @@ public class ScriptMsgWindow : MonoBehaviour
 
         if (decoShadow[decoid])
         {
-            ScriptText.parentDefault(shakehi);
-            ScriptText.copyAtoB(n, shakehi);
-            ScriptText.setFontShadowNum(shakehi, pal);
-            ScriptText.setCol(shakehi, 0.0f, 0.0f, 0.0f, 1.0f);
+            ScriptText.parentDefault(shadowid);
+            ScriptText.copyAtoB(n, shadowid);
+            ScriptText.setFontShadowNum(shadowid, pal);
+            ScriptText.setCol(shadowid, 0.0f, 0.0f, 0.0f, 1.0f);
 
-            ScriptText.parentA_childB(n, shakehi);
-            z = ScriptText.getZ(shakehi) + 2.5f;
-            ScriptText.setXYZ(shakehi, 0.1f, -0.1f, z);
-            ScriptText.setScale(shakehi, 4.01f, 4.01f);
+            ScriptText.parentA_childB(n, shadowid);
+            z = ScriptText.getZ(shadowid) + 2.5f;
+            ScriptText.setXYZ(shadowid, 0.1f, -0.1f, z);
+            ScriptText.setScale(shadowid, 4.01f, 4.01f);
         }
 
 		//表示メッセージを設定
@@ -309,14 +309,14 @@ public class ScriptMsgWindow : MonoBehaviour
 		}
 
         int msgid = gaddTextid[msgwid];
-        int shakehi = msgid + 1;
+        int shadowid = msgid + 1;
         int decoid = gaddDecoid[msgwid];
 
         string reserveMsgBuffer = ScriptText.getStr(msgid);
         ScriptText.addStr(msgid, end1byte);
         if (decoShadow[decoid])
         {
-            ScriptText.addStr(shakehi, end1byte);
+            ScriptText.addStr(shadowid, end1byte);
         }
 
 		
@@ -364,7 +364,7 @@ public class ScriptMsgWindow : MonoBehaviour
 				
                 if(decoShadow[decoid])
                 {
-                    ScriptText.setStr(shakehi, reserveMsgBuffer);
+                    ScriptText.setStr(shadowid, reserveMsgBuffer);
                 }
             }
         }
@@ -373,7 +373,7 @@ public class ScriptMsgWindow : MonoBehaviour
 		//改行準備
 		//--
         int reserveMsgid = msgid + 3;
-        int reserveShakehi = reserveMsgid + 1;
+        int reserveShadowid = reserveMsgid + 1;
 
         //重複チェック
         if (MAXTEXTID * (msgwid + 1) <= reserveMsgid || gmsgwTextId[reserveMsgid] != -1)
@@ -392,16 +392,16 @@ public class ScriptMsgWindow : MonoBehaviour
         float z;
         if (decoShadow[decoid])
         {
-            ScriptText.parentDefault(reserveShakehi);
-            ScriptText.copyAtoB(reserveMsgid, reserveShakehi);
+            ScriptText.parentDefault(reserveShadowid);
+            ScriptText.copyAtoB(reserveMsgid, reserveShadowid);
 
-            ScriptText.setFontShadowNum(reserveShakehi, decoPal[decoid]);
+            ScriptText.setFontShadowNum(reserveShadowid, decoPal[decoid]);
 
-            ScriptText.parentA_childB(reserveMsgid, reserveShakehi);
-            z = ScriptText.getZ(reserveShakehi) + 2.5f;
-            ScriptText.setXYZ(reserveShakehi, 0.1f, -0.1f, z);
-            ScriptText.setScale(reserveShakehi, 4.01f, 4.01f);
-            ScriptText.setStr(reserveShakehi, string.Empty);
+            ScriptText.parentA_childB(reserveMsgid, reserveShadowid);
+            z = ScriptText.getZ(reserveShadowid) + 2.5f;
+            ScriptText.setXYZ(reserveShadowid, 0.1f, -0.1f, z);
+            ScriptText.setScale(reserveShadowid, 4.01f, 4.01f);
+            ScriptText.setStr(reserveShadowid, string.Empty);
         }
 
 
@@ -444,7 +444,7 @@ public class ScriptMsgWindow : MonoBehaviour
         for (int i = 0; i < 20; i++)
         {
             ScriptText.offActiveObj(MAXTEXTID * msgwid + i * 3  );
-            ScriptText.offActiveObj(MAXTEXTID * msgwid + i * 3+1);//shakehi
+            ScriptText.offActiveObj(MAXTEXTID * msgwid + i * 3+1);//shadowid
         }
     }
 
@@ -453,7 +453,7 @@ public class ScriptMsgWindow : MonoBehaviour
         for (int i = 0; i < 20; i++)
         {
             ScriptText.onActiveObj(MAXTEXTID * msgwid + i * 3  );
-            ScriptText.onActiveObj(MAXTEXTID * msgwid + i * 3+1);//shakehi
+            ScriptText.onActiveObj(MAXTEXTID * msgwid + i * 3+1);//shadowid
         }
     }
 	//----
