@@ -28,16 +28,16 @@ public class ScriptCGLayer : MonoBehaviour
 	static private int[] gLayer;// 逆引き
 	static float layer_kankaku = 7f;
 	static float layer_bairitu = 1;
-	public static void setCameraLayer( float kankaku, float bairiru )
+	public static void setCameraLayer( float kankaku, float bairitu )
 	{
 		layer_kankaku = kankaku;
-		layer_bairitu = bairiru;
+		layer_bairitu = bairitu;
 	}
 	public static float getCameraKankaku()
 	{
 		return layer_kankaku;
 	}
-	public static float getCameraBaititu()
+	public static float getCameraBairitu()
 	{
 		return layer_bairitu;
 	}
@@ -445,9 +445,9 @@ public class ScriptCGLayer : MonoBehaviour
 	public static int findName( string name )
 	{
 		int idx = -1;
-		int iii = ScriptObject.findName( name );
+		int obj_idx = ScriptObject.findName( name );
 		for ( int i = 0; i < MAXOBJ; i++ ) {
-			if ( iii == gobj[ i ] ) {
+			if ( obj_idx == gobj[ i ] ) {
 				idx = i;
 				break;
 			}

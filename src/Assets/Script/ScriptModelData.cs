@@ -169,9 +169,9 @@ public class ScriptModelData : MonoBehaviour
 	public static int findName( string name )
 	{
 		int idx = -1;
-		int iii = ScriptObject.findName( name );
+		int obj_idx = ScriptObject.findName( name );
 		for ( int i = 0; i < MAXOBJ; i++ ) {
-			if ( iii == gobj[ i ] ) {
+			if ( obj_idx == gobj[ i ] ) {
 				idx = i;
 				break;
 			}

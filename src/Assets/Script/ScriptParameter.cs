@@ -13,7 +13,7 @@ public class ScriptParameter : MonoBehaviour {
 	const int PARAM_HIGH = 3;//値の上限値
 	const int PARAM_MODE = 4;//使用モード
 	const int PARAM_PARENT = 5;//親の変数名
-	const int PATAM_SAVE = 6;
+	const int PARAM_SAVE = 6;
 
 	const int ERRNUM = -1;
 	const string ERRSTR = "";

@@ -84,9 +84,9 @@ public class ScriptAudioSource : MonoBehaviour {
 	
 	public static int findName (string name) {
 		int rt = -1;
-		int rt2 = ScriptObject.findName(name);
+		int obj_idx = ScriptObject.findName(name);
 		for(int i=0; i<MAXOBJ; i++){
-			if(rt2 == gobj[i]){
+			if(obj_idx == gobj[i]){
 				rt = i;
 				break;
 			}

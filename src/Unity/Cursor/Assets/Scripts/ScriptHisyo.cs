@@ -78,7 +78,7 @@ public class ScriptHisyo : MonoBehaviour {
 		return gGamemode;
 	}
 	
-	public static string getGAmeModeHikisu(){
+	public static string getGameModeHikisu(){
 		return gHikisu;
 	}
 
@@ -181,8 +181,8 @@ public class ScriptHisyo : MonoBehaviour {
 	}
 	
 	//背景フレーム演出系関数
-	public static void setCameraLayer(float kankaku,float bairiru){
-		ScriptCGLayer.setCameraLayer(kankaku,bairiru);
+	public static void setCameraLayer(float kankaku,float bairitu){
+		ScriptCGLayer.setCameraLayer(kankaku,bairitu);
 	}
 	
 	public static void showText(int idx, int x, int y, string text, int col, float size){
