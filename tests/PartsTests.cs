@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// the parts the jobs rest on: CG layers, message windows and the system menu
+// the parts the features rest on: CG layers, message windows and the system menu
 public class PartsTests
 {
 	[Fact]

@@ -3,8 +3,8 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-// one short test a job, through the scene as the example loads it
-public class JobTests
+// one short test for each thing the game does, through the scene as the example loads it
+public class FeatureTests
 {
 	[Fact]
 	public void start_shows_the_first_background_window_message_and_bgm()
