@@ -37,7 +37,7 @@ public class ScriptCGLayer : MonoBehaviour
 	{
 		return layer_kankaku;
 	}
-	public static float getCameraBairitu()
+	public static float getCameraBaititu()
 	{
 		return layer_bairitu;
 	}

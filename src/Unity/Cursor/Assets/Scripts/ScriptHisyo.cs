@@ -78,7 +78,7 @@ public class ScriptHisyo : MonoBehaviour {
 		return gGamemode;
 	}
 	
-	public static string getGameModeHikisu(){
+	public static string getGAmeModeHikisu(){
 		return gHikisu;
 	}
 
